@@ -1,0 +1,25 @@
+using Cinemachine;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows the javelin skeleton's health on a slider.
+/// </summary>
+public class HealthBar_Skeleton_Javelin : MonoBehaviour
+{
+    public Slider slider;
+
+    /// <summary>
+    /// Fills the bar to the new maximum.
+    /// </summary>
+    public void SetMaxHealth(int health)
+    {
+        slider.maxValue = health;
+        slider.value = health;
+    }
+
+    public void SetHealth(int health)
+    {
+        slider.value = health;
+    }
+}
