@@ -23,8 +23,9 @@ public class EnemyArrow : MonoBehaviour
         // ranged_attackDamage is set but the hit uses enemy_archer_attackDamage directly.
         ranged_attackDamage = enemy_archer_attackDamage;
 
-        // targetHero is still its serialized value here because Update has not run yet. When the
+        // The selected hero is looked up first, so targetHero is where it stands at spawn. When the
         // arrow and hero share the same x, direction stays zero and the arrow never moves.
+        AimAtSelectedHero();
         if (transform.position.x > aimHero.position.x)
         {
             transform.Rotate(0f, 180f, 0f);
@@ -42,6 +43,14 @@ public class EnemyArrow : MonoBehaviour
 
     private void Update()
     {
+        AimAtSelectedHero();
+        // Translate uses local space, so the direction set in Start assumes the rotation applied
+        // there.
+        transform.Translate(this.direction * Time.deltaTime);
+    }
+
+    void AimAtSelectedHero()
+    {
         if (characterSelectionScript.isWarriorSelected)
         {
             aimHero = GameObject.Find("hero").transform;
@@ -56,9 +65,6 @@ public class EnemyArrow : MonoBehaviour
         }
 
         targetHero = aimHero.position;
-        // Translate uses local space, so the direction set in Start assumes the rotation applied
-        // there.
-        transform.Translate(this.direction * Time.deltaTime);
     }
 
     private void OnTriggerEnter2D(Collider2D hit)

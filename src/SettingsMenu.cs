@@ -24,11 +24,10 @@ public class SettingsMenu : MonoBehaviour
         {
             string previousWidth = prevResolutionWidth;
             string previousHeight = prevResolutionHeight;
-            // Keeps a mode only when both width and height differ from the mode before it, and
-            // never keeps the first mode.
-            if (res.width.ToString() != previousWidth)
-                if (res.height.ToString() != previousHeight && previousWidth != null && previousHeight != null)
-                    filteredResolutions.Add(res);
+            // Keeps a mode when its width or its height differs from the mode before it, so each
+            // size is listed once, the first one too.
+            if (res.width.ToString() != previousWidth || res.height.ToString() != previousHeight)
+                filteredResolutions.Add(res);
 
             prevResolutionWidth = res.width.ToString();
             prevResolutionHeight = res.height.ToString();
