@@ -229,7 +229,7 @@ namespace UnityEngine
             Reset();
         }
 
-        public static Resolution[] resolutions => (Resolution[])modes.Clone();
+        public static Resolution[] resolutions => modes;
 
         public static Resolution currentResolution => modes[modes.Length - 1];
 
