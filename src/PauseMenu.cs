@@ -21,8 +21,10 @@ public class PauseMenu : MonoBehaviour
     void Update()
     {
         // Escape is ignored while the game over menu is up, so pausing cannot resume a dead
-        // player.
-        if (Input.GetKeyDown(KeyCode.Escape) && gameOverMenuUI.activeInHierarchy == false)
+        // player, and while the selection or its controls screen shows, where Escape leaves it.
+        if (Input.GetKeyDown(KeyCode.Escape) && gameOverMenuUI.activeInHierarchy == false
+            && characterSelectionScript.weatherAndCharacterSelectionMenu.activeInHierarchy == false
+            && characterSelectionScript.controlsMenu.activeInHierarchy == false)
         {
             if (GameIsPaused)
             {
@@ -95,9 +97,10 @@ public class PauseMenu : MonoBehaviour
 
     public void MainMenu()
     {
-        // Time scale is reset to 1 because it carries over into the next scene.
+        // Time scale and the pause flag are reset because they carry over into the next scene.
         SceneManager.LoadScene("MainMenu");
         Time.timeScale = 1f;
+        GameIsPaused = false;
     }
 
     public void QuitGame()

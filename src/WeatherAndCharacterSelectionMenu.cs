@@ -222,8 +222,9 @@ public class WeatherAndCharacterSelectionMenu : MonoBehaviour
         }
         else
         {
-            // Make the Warrior game object not visible
+            // Make the Warrior game object and its check mark not visible
             hero.SetActive(false);
+            hero_checkmark.SetActive(false);
             // Set boolean value to false since Warrior not longer selected
             isWarriorSelected = false;
             // Change enemy animations to no longer face towards Warrior
@@ -273,8 +274,9 @@ public class WeatherAndCharacterSelectionMenu : MonoBehaviour
         }
         else
         {
-            // Make the Skeleton game object not visible
+            // Make the Skeleton game object and its check mark not visible
             skeleton.SetActive(false);
+            skeleton_checkmark.SetActive(false);
             // Set boolean value to false since Skeleton not longer selected
             isSkeletonSelected = false;
             // Change enemy animations to no longer face towards Skeleton
@@ -324,8 +326,9 @@ public class WeatherAndCharacterSelectionMenu : MonoBehaviour
         }
         else
         {
-            // Make the Knight game object not visible
+            // Make the Knight game object and its check mark not visible
             knight.SetActive(false);
+            knight_checkmark.SetActive(false);
             // Set boolean value to false since Knight not longer selected
             isKnightSelected = false;
             // Change enemy animations to no longer face towards Knight

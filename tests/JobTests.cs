@@ -69,6 +69,7 @@ public class JobTests
 
         Assert.Contains("controlsMenu shown", play.Do("click Play"));
         Assert.Contains("weatherAndCharacterSelectionMenu shown", play.Do("click Back"));
+        Assert.DoesNotContain("pauseMenuUI shown", play.Do("click Play", "press Escape"));
         string started = play.Do("click Play", "click Continue");
         Assert.Contains("controlsMenu hidden", started);
         Assert.Contains("Canvas_healthBar_player_skeleton shown", started);
@@ -76,7 +77,9 @@ public class JobTests
 
         Play leaving = new Play();
         leaving.Do("click Play");
-        Assert.Contains("scene MainMenu", leaving.Do("press Escape"));
+        string left = leaving.Do("press Escape");
+        Assert.Contains("scene MainMenu", left);
+        Assert.DoesNotContain("time scale 0", left);
     }
 
     [Fact]
