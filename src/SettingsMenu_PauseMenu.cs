@@ -22,11 +22,9 @@ public class SettingsMenu_PauseMenu : MonoBehaviour
 
         foreach (Resolution res in Screen.resolutions)
         {
-            string previousWidth = prevResolutionWidth;
-            string previousHeight = prevResolutionHeight;
             // Keeps a mode when its width or its height differs from the mode before it, so each
             // size is listed once, the first one too.
-            if (res.width.ToString() != previousWidth || res.height.ToString() != previousHeight)
+            if (res.width.ToString() != prevResolutionWidth || res.height.ToString() != prevResolutionHeight)
                 filteredResolutions.Add(res);
 
             prevResolutionWidth = res.width.ToString();
